@@ -69,10 +69,11 @@ namespace DravoTro
 		/// </summary>
 		private void connect_Click(object sender, EventArgs e)
 		{
-			// The button toggles: when a port is already open, this branch only resets the caption
-			// and status, and the port itself is not closed here.
+			// The button toggles: when a port is already open, this branch closes it and resets the
+			// caption and status.
 			if (connector.isPortOpened())
 			{
+				connector.closePort();
 				connect.Text = "Открыть порт";
                 toolStripStatusLabel1.Text = "";
 				return;

@@ -122,9 +122,8 @@ namespace DravoTro
                 if (!modemLitePro.LitePro_write_single("APNMODE1", Convert.ToInt16(apnModeLP.Checked).ToString(), ref receive2line, lp_apnmode_modified)) resultString += "APNMODE1\r\n";
                 if (!modemLitePro.LitePro_write_single("TIMEMODE", timemodeLP.SelectedIndex.ToString(), ref receive2line, tmLP_Modified)) resultString += "TIMEMODE\r\n";
                 if (!modemLitePro.LitePro_write_single("TIMEZONE", timezoneLP.Text, ref receive2line, tzLP_Modified)) resultString += "TIMEZONE\r\n";
-                // currPortSet is used with ?. in the string but dereferenced for Modified in the
-                // same call, so a null value still throws here.
-                if (!modemLitePro.LitePro_change_port_set("AT@PORT=1," + currPortSet?.ToString() + "\n", ref receive2line, currPortSet.Modified)) resultString += "PORT\r\n";
+                // LitePro_change_port_set wraps the set number in the AT@PORT=1 command itself.
+                if (!modemLitePro.LitePro_change_port_set(currPortSet.Text, ref receive2line, currPortSet.Modified)) resultString += "PORT\r\n";
                 if (!modemLitePro.LitePro_write_single("SERVER1", servLP1.Text, ref receive2line, servLP1.Modified)) resultString += "SERVER1\r\n";
                 if (!modemLitePro.LitePro_write_single("SERVER2", servLP2.Text, ref receive2line, servLP2.Modified)) resultString += "SERVER2\r\n";
                 if (!modemLitePro.LitePro_write_single("GPRSCALLSERVER1", GCServLP1.Text, ref receive2line, GCServLP1.Modified)) resultString += "GPRSCALLSERVER1\r\n";
@@ -331,14 +330,10 @@ namespace DravoTro
             diFltr.Text = modemPlus3.Plus_DIChatter[0];
             diText.Text = modemPlus3.Plus_DISMS[0];
             diServer.Text = modemPlus3.Plus_DIIP[0];
-            // This loop does not fill the whitelist controls. It writes the panel's current
-            // whitelist into input 1, so both inputs end up with the whitelist that was on screen.
+            // Loads input 1's stored whitelist into the panel.
             for (int i = 0; i < 10; i++)
             {
-                if (diWhlst[i].MaskFull == true)
-                    modemPlus3.Plus_DIWhitelist[0, i] = "+7" + diWhlst[i].Text;
-                else
-                    modemPlus3.Plus_DIWhitelist[0, i] = String.Empty;
+                diWhlst[i].Text = modemPlus3.Plus_DIWhitelist[0, i];
             }
             // Records which input the panel now shows. The other handlers and writeSet_Click use
             // this to know where the panel values belong.
@@ -367,14 +362,10 @@ namespace DravoTro
             diFltr.Text = modemPlus3.Plus_DIChatter[1];
             diText.Text = modemPlus3.Plus_DISMS[1];
             diServer.Text = modemPlus3.Plus_DIIP[1];
-            // This copies the panel's whitelist into input 2 instead of loading it, as in the loop
-            // above.
+            // Loads input 2's stored whitelist into the panel, as in the loop above.
             for (int i = 0; i < 10; i++)
             {
-                if (diWhlst[i].MaskFull == true)
-                    modemPlus3.Plus_DIWhitelist[1, i] = "+7" + diWhlst[i].Text;
-                else
-                    modemPlus3.Plus_DIWhitelist[1, i] = String.Empty;
+                diWhlst[i].Text = modemPlus3.Plus_DIWhitelist[1, i];
             }
             di_redacted = 2;
         }
@@ -538,11 +529,9 @@ namespace DravoTro
                     modemPlus3.Plus_servEnbl[serv_redacted] = 0;
 
                 modemPlus3.Plus_servAddr[serv_redacted] = textServer.Text;
-                // Selection 0 is stored as 0 and selection n greater than 0 is stored as n + 1.
-                // This does not mirror read_serv_param, which shows the stored value directly as
-                // the index.
+                // The selection is stored as it is, so read_serv_param shows it back as the index.
                 if (comDef.SelectedIndex > 0)
-                    modemPlus3.Plus_servCOMPort[serv_redacted] = comDef.SelectedIndex + 1;
+                    modemPlus3.Plus_servCOMPort[serv_redacted] = comDef.SelectedIndex;
                 else
                     modemPlus3.Plus_servCOMPort[serv_redacted] = 0;
 

@@ -10,6 +10,8 @@ namespace DravoTro
         private int lp_tcp_mode = -1;
         private bool[] rule_modified = new bool[16];
         private bool di_first_start_up = true;
+        private bool wdtLP_Modified, lp_apnmode_modified, tmLP_Modified, tzLP_Modified, pingLP_Modified, servLPport_Modified,
+            cgiLP_Modified, constconn_modified, userset30_modified, userset31_modified, tcpClntLP_act, tcpServLP_act;
         COMPortLogic connector = new COMPortLogic();
         Plus3 modemPlus3 = new Plus3();
         LitePro modemLitePro = new LitePro();

@@ -475,10 +475,9 @@ namespace DravoTro
                     // Values that may contain commas, such as lists, are split and then rejoined.
                     // Fields from index 2 on are concatenated with ',' between them. For
                     // "x,y,a,b,c" the result is "a,b,c".
+                    LPGPRSServ1 = string.Empty;
                     for (int i = 2; i < response.Length - 1; i++)
                     {
-                        // The value is appended to the existing contents, not reset first. Reading
-                        // twice on the same instance doubles the list.
                         LPGPRSServ1 += response[i];
                         LPGPRSServ1 += ",";
                     }
@@ -502,6 +501,7 @@ namespace DravoTro
                     LPGPRSServ2 = string.Empty;
                 else
                 {
+                    LPGPRSServ2 = string.Empty;
                     for (int i = 2; i < response.Length - 1; i++)
                     {
                         LPGPRSServ2 += response[i];
@@ -579,6 +579,7 @@ namespace DravoTro
                     LPCSDIN = string.Empty;
                 else
                 {
+                    LPCSDIN = string.Empty;
                     for (int i = 2; i < response.Length - 1; i++)
                     {
                         LPCSDIN += response[i];
@@ -604,6 +605,7 @@ namespace DravoTro
                     LPCSDPref = string.Empty;
                 else
                 {
+                    LPCSDPref = string.Empty;
                     for (int i = 2; i < response.Length - 1; i++)
                     {
                         LPCSDPref += response[i];
@@ -629,6 +631,7 @@ namespace DravoTro
                     LPWhiteSMS = string.Empty;
                 else
                 {
+                    LPWhiteSMS = string.Empty;
                     for (int i = 2; i < response.Length - 1; i++)
                     {
                         LPWhiteSMS += response[i];
