@@ -574,6 +574,8 @@ namespace DravoTro
             // throws.
             if (e.RowIndex == 1) return;
             currPortSet.Text = portSetList1.Rows[e.RowIndex].Cells[0].Value.ToString().Remove(0, 3);
+            // Setting Text clears Modified, so the pick is marked for the next write.
+            currPortSet.Modified = true;
         }
         #endregion
         #endregion

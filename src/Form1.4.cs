@@ -18,6 +18,8 @@ namespace DravoTro {
             // chosen port setting. The cell value must be at least three characters long, or
             // Remove throws.
             this.currPortSet.Text = this.portSetList2.Rows[e.RowIndex].Cells[0].Value.ToString().Remove(0, 3);
+            // Setting Text clears Modified, so the pick is marked for the next write.
+            this.currPortSet.Modified = true;
         }
 
         private void portSetList3_CellDoubleClick(object sender, DataGridViewCellEventArgs e) {
@@ -28,6 +30,7 @@ namespace DravoTro {
             // Uses the same rule as the second list: the first three characters of the cell are
             // dropped, so the cell needs at least three characters.
             this.currPortSet.Text = this.portSetList3.Rows[e.RowIndex].Cells[0].Value.ToString().Remove(0, 3);
+            this.currPortSet.Modified = true;
         }
 
         // RallatroPro methods

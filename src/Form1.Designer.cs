@@ -286,9 +286,9 @@ namespace DravoTro
             LP_curr_port_set = Put(lpPort, new TextBox { ReadOnly = true }, 120, 10, 180);
             Caption(lpPort, "Новый набор", 320, 10);
             currPortSet = Put(lpPort, new TextBox(), 410, 10, 60);
-            portSetList1 = PortSets(lpPort, 10, true);
-            portSetList2 = PortSets(lpPort, 285, true);
-            portSetList3 = PortSets(lpPort, 560, false);
+            portSetList1 = PortSets(lpPort, 10);
+            portSetList2 = PortSets(lpPort, 285);
+            portSetList3 = PortSets(lpPort, 560);
             var lpServers = Page(subMenuLP, "Серверы");
             LPClient = Put(lpServers, new Button { Text = "Клиент" }, 10, 8, 100);
             LPServ = Put(lpServers, new Button { Text = "Сервер" }, 115, 8, 100);
@@ -640,13 +640,14 @@ namespace DravoTro
             return Put(parent, new NumericUpDown { Maximum = maximum }, x, y, 60);
         }
 
-        // A grid of port settings: the set number and its parameters.
-        private static DataGridView PortSets(Control parent, int x, bool readOnly)
+        // A grid of port settings: the set number and its parameters. Its rows are read-only;
+        // lite_Pro_Click unlocks the two user sets.
+        private static DataGridView PortSets(Control parent, int x)
         {
-            var grid = Put(parent, new DataGridView { Height = 420, ReadOnly = readOnly, AllowUserToAddRows = false, RowHeadersVisible = false }, x, 45, 270);
+            var grid = Put(parent, new DataGridView { Height = 420, AllowUserToAddRows = false, RowHeadersVisible = false }, x, 45, 270);
+            grid.RowTemplate.ReadOnly = true;
             grid.Columns.Add("set", "Набор");
             grid.Columns.Add("value", "Параметры");
-            grid.Columns[0].ReadOnly = true;
             grid.Columns[0].Width = 70;
             grid.Columns[1].Width = 180;
             return grid;

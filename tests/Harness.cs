@@ -2,6 +2,7 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using Xunit;
 
 namespace DravoTro.Tests
 {
@@ -98,6 +99,19 @@ namespace DravoTro.Tests
             Raise(button + "_Click");
         }
 
+        /// <summary>Focus leaves the control after an edit.</summary>
+        public void Validate(string name)
+        {
+            typeof(Control).GetMethod("OnValidated", Members).Invoke(Control<Control>(name), new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Calls a method of a modem object that the form holds.</summary>
+        public object Call(string modem, string method, params object[] args)
+        {
+            object target = Get<object>(modem);
+            return target.GetType().GetMethod(method).Invoke(target, args);
+        }
+
         public void Dispose()
         {
             Get<COMPortLogic>("connector").closePort();
@@ -124,6 +138,16 @@ namespace DravoTro.Tests
             for (int i = 0; i < 100 && !File.Exists(Port); i++)
                 Thread.Sleep(50);
             Thread.Sleep(300);
+        }
+
+        /// <summary>Another client on the same line sends one command, as a terminal would.</summary>
+        public void Send(string command)
+        {
+            var line = new COMPortLogic();
+            Assert.True(line.openPort(Port));
+            line.port.Write(command);
+            Thread.Sleep(500);
+            line.closePort();
         }
 
         public void Dispose()

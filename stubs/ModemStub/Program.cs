@@ -153,13 +153,12 @@ namespace DravoTro.ModemStub
 
     /// <summary>
     /// LitePro: AT@CFG reads and writes one named setting at a time behind a password; replies are
-    /// lines that end with "OK" or "ERROR". Commands are echoed until ATE0.
+    /// lines that end with "OK" or "ERROR", with at least one line before it.
     /// </summary>
     internal class LiteProModem : Modem
     {
         private JObject settings;
         private string portSet;
-        private bool echo = true;
 
         public override void Restore()
         {
@@ -179,18 +178,11 @@ namespace DravoTro.ModemStub
 
         public override string Answer(string command)
         {
-            string echoed = echo ? command : string.Empty;
-            return echoed + Execute(command.TrimEnd('\r', '\n'));
-        }
-
-        private string Execute(string command)
-        {
+            command = command.TrimEnd('\r', '\n');
             JToken info = defaults["info"];
+            // Echo off: answered with the echo of the command itself, so that a line stands before OK.
             if (command == "ATE0")
-            {
-                echo = false;
-                return Reply("OK");
-            }
+                return Reply("ATE0", "OK");
             if (command == "ATI")
                 return Reply("Product:" + info["model"], "S/N: " + info["sn"], "IMEI: " + info["imei"], "IMSI: " + info["imsi"],
                     "Ver: " + info["version"] + " (" + info["build"] + ")", "Time:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "OK");
