@@ -128,8 +128,8 @@ namespace DravoTro.Tests
                 Typed("GCServLP2", "+79003334455,+79003334456");
                 Typed("csdprefLP", "+7911");
                 w.Set("servLP1", "not.sent.example.org");
-                w.Set("LP_R2_start", "");
-                w.Validate("LP_R2_per");
+                w.Control<ComboBox>("LP_R2_serv").SelectedIndex = -1;
+                w.Validate("LP_R2_serv");
                 w.Set("LP_R3_start", "09:00");
                 w.Set("LP_R3_end", "10:00");
                 w.Control<NumericUpDown>("LP_R3_per").Value = 20;
