@@ -30,8 +30,7 @@ namespace DravoTro
         public string Plus_csdTime { get; set; } = string.Empty;
 
         /// <summary>
-        /// 0 client, 1 server; -1 until a mode button sets it, and then the held mode is written
-        /// back unchanged.
+        /// 0 client, 1 server, set by the mode buttons; while it is -1 a write keeps the held mode.
         /// </summary>
         public int Plus_servMode { get; set; } = -1;
         public string Plus_servIP { get; set; } = string.Empty;
