@@ -82,9 +82,7 @@ namespace DravoTro.Tests
             UI.Run(() =>
             {
                 using var w = new Window();
-                w.Control<Button>("lite_Pro").PerformClick();
-                w.Set("comport", modem.Port + "-missing");
-                w.Click("connect");
+                w.Open("lite_Pro", modem.Port + "-missing");
                 Assert.Equal(modem.Port + "-missing Ошибка открытия порта ", w.Text("toolStripStatusLabel1"));
 
                 w.Set("comport", modem.Port);

@@ -99,6 +99,14 @@ namespace DravoTro.Tests
             Raise(button + "_Click");
         }
 
+        /// <summary>Chooses the modem by its button, types the port and opens it.</summary>
+        public void Open(string modemButton, string port)
+        {
+            Control<Button>(modemButton).PerformClick();
+            Set("comport", port);
+            Click("connect");
+        }
+
         /// <summary>Focus leaves the control after an edit.</summary>
         public void Validate(string name)
         {

@@ -6,9 +6,7 @@ namespace DravoTro.Tests
     {
         public static void Open(Window w, Modem modem)
         {
-            w.Control<Button>("lite_Pro").PerformClick();
-            w.Set("comport", modem.Port);
-            w.Click("connect");
+            w.Open("lite_Pro", modem.Port);
         }
 
         public static void Read(Window w, string password)

@@ -7,9 +7,7 @@ namespace DravoTro.Tests
     {
         private static void Open(Window w, Modem modem, string password = "1234")
         {
-            w.Control<Button>("gsm_Mini").PerformClick();
-            w.Set("comport", modem.Port);
-            w.Click("connect");
+            w.Open("gsm_Mini", modem.Port);
             Read(w, password);
         }
 

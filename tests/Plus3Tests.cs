@@ -7,9 +7,7 @@ namespace DravoTro.Tests
     {
         private static void Open(Window w, Modem modem)
         {
-            w.Control<Button>("plus3").PerformClick();
-            w.Set("comport", modem.Port);
-            w.Click("connect");
+            w.Open("plus3", modem.Port);
         }
 
         private static void Read(Window w)
