@@ -141,12 +141,12 @@ namespace DravoTro
                 if (!modemLitePro.LitePro_write_single("CONSTCONN", Convert.ToInt16(constConn.Checked).ToString(), ref receive2line, constconn_modified)) resultString += "CONSTCONN\r\n";
 
                 // There are 16 rule slots named RULE1..RULE16, from index i + 1. A rule is sent
-                // only when start, end and server are all filled. Otherwise an empty value goes to
-                // that slot, which clears it.
+                // only when start and end are complete times and the server is filled. Otherwise
+                // an empty value goes to that slot, which clears it.
                 for (int i = 0; i < 16; i++)
                 {
-                    if (LP_rule_start[i].Text != String.Empty
-                        && LP_rule_end[i].Text != String.Empty
+                    if (LP_rule_start[i].MaskCompleted == true
+                        && LP_rule_end[i].MaskCompleted == true
                         && LP_rule_server[i].Text != String.Empty)
                     {
                         // Example: start 08:00, end 20:00, period 15, server 2 gives

@@ -640,12 +640,18 @@ namespace DravoTro
             return Put(parent, new NumericUpDown { Maximum = maximum }, x, y, 60);
         }
 
-        // A grid of port settings: the set number and its parameters. Its rows are read-only;
+        // A grid of port settings: the set number and its parameters. Each cell is locked as its
+        // row is added, because Mono lets a read-only row win over a cell unlocked later;
         // lite_Pro_Click unlocks the two user sets.
         private static DataGridView PortSets(Control parent, int x)
         {
             var grid = Put(parent, new DataGridView { Height = 420, AllowUserToAddRows = false, RowHeadersVisible = false }, x, 45, 270);
-            grid.RowTemplate.ReadOnly = true;
+            grid.RowsAdded += (sender, e) =>
+            {
+                for (int i = e.RowIndex; i < e.RowIndex + e.RowCount; i++)
+                    foreach (DataGridViewCell cell in grid.Rows[i].Cells)
+                        cell.ReadOnly = true;
+            };
             grid.Columns.Add("set", "Набор");
             grid.Columns.Add("value", "Параметры");
             grid.Columns[0].Width = 70;
