@@ -99,6 +99,7 @@ namespace DravoTro
 					connector.closePort();
                     connect.Text = "Открыть порт";
 				}
+				else toolStripStatusLabel1.Text = comport.Text + " порт открыт";
 			}
             else if(modem_choice == 1) //LitePro
             {
@@ -122,25 +123,26 @@ namespace DravoTro
                     model.Text = modemPlus3.Plus_model;
                     SN.Text = modemPlus3.Plus_SN;
                     version.Text = modemPlus3.Plus_Vers;
-                    // Keeps only the text after the first dot, so "3.2.1" gives "2.1"; a version
-                    // with no dot throws here, and the Version parse below needs at least two
-                    // numeric parts, so "3.2" gives "2", which also throws.
-                    string minor_version_str = version.Text.Split(".", 2)[1];
+                    // Keeps only the text after the first dot, so "3.2.1" gives "2.1" and "3.2"
+                    // gives "2", read below as 2.0; a version with no dot gives "0".
+                    string[] version_parts = version.Text.Split(".", 2);
+                    string minor_version_str = version_parts.Length > 1 ? version_parts[1] : "0";
                     textAPN.Text = modemPlus3.Plus_APN_APN;
                     textUS.Text = modemPlus3.Plus_APN_USR;
                     textPSW.Text = modemPlus3.Plus_APN_PSW;
 
                     // The comparison is numeric per component, so "2.10" counts as newer than
                     // "2.2" even though it sorts lower as text.
-                    Version v = new Version(minor_version_str);
+                    Version v = new Version(minor_version_str.Contains(".") ? minor_version_str : minor_version_str + ".0");
                     Version v1 = new Version("2.2");
 
-                    // Digital inputs are disabled when the part after the first dot is below 2.2;
-                    // nothing here enables them again for a later, newer device.
+                    // Digital inputs are disabled when the part after the first dot is below 2.2,
+                    // and enabled again for a later, newer device.
                     if (v.CompareTo(v1) < 0)
                     {
                         diinputs.Enabled = false;
                     }
+                    else diinputs.Enabled = true;
 
                     speed1.Text     =modemPlus3.Plus_port_speed[0];
                     speed2.Text     =modemPlus3.Plus_port_speed[1];

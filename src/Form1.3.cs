@@ -47,9 +47,8 @@ namespace DravoTro
 
                 modemPlus3.Plus_servIP = textServIP.Text;
                 modemPlus3.Plus_servMask = textServMask.Text;
-                // int.Parse throws on an empty or non-numeric port, and the handler has no try, so
-                // the click fails before anything is written to the device.
-                modemPlus3.Plus_servPort = int.Parse(textTCPport.Text);
+                // The port is taken from the number box's value, as the read puts it there.
+                modemPlus3.Plus_servPort = (int)textTCPport.Value;
 
                 modemPlus3.Plus_csdTime = csdTime.Text;
                 
@@ -569,10 +568,10 @@ namespace DravoTro
         {
             portSetList2.ClearSelection();
             portSetList3.ClearSelection();
-            // Row 1 is ignored on double-click. For the other rows, the first three characters of
-            // the cell are dropped before the text goes into currPortSet. A null cell value
-            // throws.
-            if (e.RowIndex == 1) return;
+            // Row 1 (unused) and the header row are ignored on double-click. For the other rows,
+            // the first three characters of the cell are dropped before the text goes into
+            // currPortSet. A null cell value throws.
+            if (e.RowIndex < 0 || e.RowIndex == 1) return;
             currPortSet.Text = portSetList1.Rows[e.RowIndex].Cells[0].Value.ToString().Remove(0, 3);
             // Setting Text clears Modified, so the pick is marked for the next write.
             currPortSet.Modified = true;

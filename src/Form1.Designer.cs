@@ -642,7 +642,8 @@ namespace DravoTro
 
         // A grid of port settings: the set number and its parameters. Each cell is locked as its
         // row is added, because Mono lets a read-only row win over a cell unlocked later;
-        // lite_Pro_Click unlocks the two user sets.
+        // lite_Pro_Click unlocks the two user sets. The columns don't sort, as the handlers
+        // take each set by its row.
         private static DataGridView PortSets(Control parent, int x)
         {
             var grid = Put(parent, new DataGridView { Height = 420, AllowUserToAddRows = false, RowHeadersVisible = false }, x, 45, 270);
@@ -656,6 +657,8 @@ namespace DravoTro
             grid.Columns.Add("value", "Параметры");
             grid.Columns[0].Width = 70;
             grid.Columns[1].Width = 180;
+            foreach (DataGridViewColumn column in grid.Columns)
+                column.SortMode = DataGridViewColumnSortMode.NotSortable;
             return grid;
         }
     }

@@ -122,8 +122,8 @@ namespace DravoTro
             {
                 if (execute)
                 {
-                    // The buffer is fixed at 1024 chars, and each read goes in at offset received.
-                    // A reply of 1024 chars or more overflows the buffer and throws.
+                    // The buffer starts at 1024 chars and each read goes in at offset received; it
+                    // grows when a longer reply comes, keeping room for the terminator.
                     var buff = new char[1024];
                     int read;
                     int received = 0;
@@ -134,10 +134,11 @@ namespace DravoTro
                         read = connector.port.BytesToRead;
                         if (read > 0)
                         {
-                            _ = connector.port.Read(buff, received, read);
+                            if (received + read >= buff.Length) Array.Resize(ref buff, received + read + 1);
+                            read = connector.port.Read(buff, received, read);
                             received += read;
                             // The terminator marks where the data ends, but new string(buff) still
-                            // takes all 1024 chars. The zero-filled tail ends up as part of the
+                            // takes the whole buffer. The zero-filled tail ends up as part of the
                             // last split element.
                             buff[received] = '\0';
                             var buff_string = new string(buff);
@@ -286,10 +287,8 @@ namespace DravoTro
             {
                 string buff = response[0];
                 response = buff.Split(':');
-                // The result of Remove is discarded, so LPCurrPortSet keeps the leading space
-                // after the colon. This line also runs before the length check, so a reply without
-                // ':' throws here rather than falling back to empty.
-                _ = response[1].Remove(0, 1);
+                // Drops the space after the colon; a reply without ':' falls back to empty.
+                if (response.Length > 1) response[1] = response[1].Remove(0, 1);
                 if (response.Length < 2)
                     LPCurrPortSet = string.Empty;
                 else

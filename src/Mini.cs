@@ -65,8 +65,8 @@ namespace DravoTro
                 config_read = string.Empty;
                 string message = "AT@" + Mini_Pass + ";J\n";
                 connector.port.Write(message);
-                // Waits a fixed 500 ms, then drains only the bytes already buffered. Any part of
-                // the reply that arrives later is lost, and the JSON slice or parse then fails.
+                // Waits 500 ms, then drains the bytes buffered, and waits another 500 ms each time
+                // they run out, until no more of the reply arrives.
                 Thread.Sleep(500);
                 int received = connector.port.BytesToRead;
                 int read_length;
@@ -75,9 +75,14 @@ namespace DravoTro
                     if (received > 2048)
                         read_length = 2048;
                     else read_length = received;
-                    _ = connector.port.Read(buff, 0, read_length);
+                    read_length = connector.port.Read(buff, 0, read_length);
                     config_read += new string(buff, 0, read_length);
-                    received -= read_length;
+                    received = connector.port.BytesToRead;
+                    if (received == 0)
+                    {
+                        Thread.Sleep(500);
+                        received = connector.port.BytesToRead;
+                    }
                 }
 
                 if (config_read == string.Empty)

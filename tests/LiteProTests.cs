@@ -1,3 +1,4 @@
+using System.Reflection;
 using Xunit;
 
 namespace DravoTro.Tests
@@ -55,7 +56,7 @@ namespace DravoTro.Tests
         {
             UI.Run(() =>
             {
-                Assert.Equal(new[] { "GSM LitePro", "LP-000233", "2.1.5", "30", "internet", "", "3", " 0", "4001", "lers.example.org:5000", "backup.example.org:5001" },
+                Assert.Equal(new[] { "GSM LitePro", "LP-000233", "2.1.5", "30", "internet", "", "3", "0", "4001", "lers.example.org:5000", "backup.example.org:5001" },
                     new[] { "LPModel", "LPSerial", "LPVers", "wdtLP", "APN1", "statAPNText", "timezoneLP", "LP_curr_port_set", "servLPport", "servLP1", "servLP2" }.Select(w.Text));
                 Assert.Matches(@"^\d{4}/\d\d/\d\d \d\d:\d\d:\d\d$", w.Text("LP_curr_time"));
                 Assert.Equal(new[] { "+79001112233,+79001112234", "", "60", "", "+79005556677,+79005556678", "+7900", "+79001112233" },
@@ -125,6 +126,8 @@ namespace DravoTro.Tests
                 Typed("APN1", "m2m.lp");
                 Typed("GCServLP2", "+79003334455,+79003334456");
                 Typed("csdprefLP", "+7911");
+                string whitelist = string.Join(",", Enumerable.Range(0, 80).Select(i => $"+7900{i:0000000}"));
+                Typed("whitesmsLP", whitelist);
                 w.Set("servLP1", "not.sent.example.org");
                 w.Set("LP_R2_start", "");
                 w.Set("LP_R2_end", "");
@@ -134,6 +137,10 @@ namespace DravoTro.Tests
                 w.Control<NumericUpDown>("LP_R3_per").Value = 20;
                 w.Set("LP_R3_serv", "2");
                 w.Validate("LP_R3_per");
+                // Two clicks on the second list's header leave its rows where they are.
+                var headerClick = typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                for (int i = 0; i < 2; i++)
+                    headerClick.Invoke(w.Control<DataGridView>("portSetList2"), new object[] { new DataGridViewCellMouseEventArgs(0, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
                 w.Raise("portSetList2_CellDoubleClick", new DataGridViewCellEventArgs(0, 2));
                 var sets = w.Control<DataGridView>("portSetList3");
                 sets.CurrentCell = sets.Rows[2].Cells[1];
@@ -151,9 +158,10 @@ namespace DravoTro.Tests
                 w.Set("LP_NewPass", "");
                 w.Click("connect");
                 LiteProForm.Read(w, "4321");
-                Assert.Equal(new[] { "45", "5005", "5", "m2m.lp", "+79003334455,+79003334456", "+7911", "lers.example.org:5000", " 15" },
+                Assert.Equal(new[] { "45", "5005", "5", "m2m.lp", "+79003334455,+79003334456", "+7911", "lers.example.org:5000", "15" },
                     new[] { "wdtLP", "servLPport", "timezoneLP", "APN1", "GCServLP2", "csdprefLP", "servLP1", "LP_curr_port_set" }.Select(w.Text));
                 Assert.Equal("+79001112233,+79001112234", w.Text("GCServLP1"));
+                Assert.Equal(whitelist, w.Text("whitesmsLP"));
                 Assert.Equal(new[] { "09:00", "10:00", "20", "2" }, new[] { "LP_R3_start", "LP_R3_end", "LP_R3_per", "LP_R3_serv" }.Select(w.Text));
                 LitePro lite = w.Get<LitePro>("modemLitePro");
                 Assert.Equal(new[] { "2,*,*,08:00,20:00,15,1", "", "2,*,*,09:00,10:00,20,2" }, lite.LPRules.Take(3));

@@ -1,4 +1,6 @@
 using System.IO.Compression;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace DravoTro.Tests
@@ -30,6 +32,10 @@ namespace DravoTro.Tests
         public void ReadFillsTheForm()
         {
             using var modem = new Modem("mini");
+            // A device whose configuration also keeps an event log answers with several kilobytes.
+            var settings = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "mini.json")))["settings"];
+            settings["log"] = new JArray(Enumerable.Range(0, 100).Select(i => new JObject { ["event"] = "power on", ["time"] = $"2026-12-01 08:{i % 60:00}:00" }));
+            modem.Send("AT@1234;J=" + settings.ToString(Formatting.None));
             UI.Run(() =>
             {
                 using var w = new Window();

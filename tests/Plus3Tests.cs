@@ -207,7 +207,7 @@ namespace DravoTro.Tests
             string factory = Path.GetTempFileName();
             string notJson = Path.GetTempFileName();
             File.WriteAllText(factory, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plus3.json"))
-                .Replace("\"3.2.4\"", "\"3.1.9\"").Replace("\"internet\"", "\"factory.apn\""));
+                .Replace("\"3.2.4\"", "\"3.1\"").Replace("\"internet\"", "\"factory.apn\""));
             File.WriteAllText(notJson, "firmware 3.1.9");
             UI.Run(() =>
             {
@@ -222,7 +222,7 @@ namespace DravoTro.Tests
                 Assert.True(plus3.Plus3_restore_defaults());
                 Read(w);
                 Assert.Equal("factory.apn", w.Text("textAPN"));
-                Assert.Equal("3.1.9", w.Text("version"));
+                Assert.Equal("3.1", w.Text("version"));
                 Assert.False(w.Control<Button>("diinputs").Enabled);
             });
             File.Delete(factory);
