@@ -8,9 +8,8 @@ namespace DravoTro
     // Partial class implementation for Form1 - contains event handlers and control code
     public partial class Form1 : Form
     {
-        #region PLUS_XPET === 0
         #region Main setup
-        // Write setup click event - part 1
+        // Write setup click event
         private void writeSet_Click(object sender, EventArgs e)
         {
             // Branches on modem_choice: 0 builds the Plus 3 settings, 1 writes LitePro keys one at
@@ -576,7 +575,6 @@ namespace DravoTro
             // Setting Text clears Modified, so the pick is marked for the next write.
             currPortSet.Modified = true;
         }
-        #endregion
         #endregion
         #endregion
     }
