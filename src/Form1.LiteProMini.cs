@@ -59,10 +59,9 @@ namespace DravoTro {
         }
 
         private void connectServ1_Click(object sender, EventArgs e) {
-            string[] servset = { "1", "2" };
-            // The first entry of servset is SERVER1's identifier. If the modem refuses, the status
-            // text reports the failure and the "connecting" message is not shown.
-            if (!this.modemLitePro.LitePro_connectToServ(servset[0])) {
+            // "1" is SERVER1's identifier. If the modem refuses, the status text reports the
+            // failure and the "connecting" message is not shown.
+            if (!this.modemLitePro.LitePro_connectToServ("1")) {
                 this.toolStripStatusLabel1.Text = "Невозможно подключиться к серверу.";
                 return;
             }
@@ -70,8 +69,7 @@ namespace DravoTro {
         }
 
         private void connectServ2_Click(object sender, EventArgs e) {
-            string[] servset = { "1", "2" };
-            if (!this.modemLitePro.LitePro_connectToServ(servset[1])) {
+            if (!this.modemLitePro.LitePro_connectToServ("2")) {
                 this.toolStripStatusLabel1.Text = "Невозможно подключиться к серверу.";
                 return;
             }

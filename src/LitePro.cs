@@ -662,8 +662,7 @@ namespace DravoTro
             string[] response = [];
             if (LitePro_AT("AT@GPRSINFO\n", ref response))
             {
-                string APN = response[0][(response[0].IndexOf(':') + 2)..response[0].LastIndexOf(' ')] + ":" + response[1][6..^1] + ":" + response[2][6..^1];
-                LitePro_APN = APN;
+                LitePro_APN = response[0][(response[0].IndexOf(':') + 2)..response[0].LastIndexOf(' ')] + ":" + response[1][6..^1] + ":" + response[2][6..^1];
                 LitePro_CurrIP = response[4][4..];
                 return true;
             }

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 namespace DravoTro
 {
     /// <summary>
-    /// Handles the second modem kind, which exchanges its whole configuration as a single JSON
+    /// Handles the Mini modem, which exchanges its whole configuration as a single JSON
     /// object. Each command starts with "AT@&lt;password&gt;;".
     /// </summary>
     internal class Mini
@@ -148,7 +148,7 @@ namespace DravoTro
                     connector.port.Write(message);
                     Thread.Sleep(500);
                     var info = connector.port.ReadExisting();
-                    if (info.ToString().IndexOf("OK") == -1)
+                    if (info.IndexOf("OK") == -1)
                         return false;
 
                     var words = info.Split(("\r\n"), StringSplitOptions.RemoveEmptyEntries);
@@ -160,7 +160,7 @@ namespace DravoTro
                     connector.port.Write(message);
                     Thread.Sleep(500);
                     var gsminfo = connector.port.ReadExisting();
-                    if (gsminfo.ToString().IndexOf("OK") == -1)
+                    if (gsminfo.IndexOf("OK") == -1)
                         return false;
 
                     words = gsminfo.Split(("\r\n"), StringSplitOptions.RemoveEmptyEntries);
@@ -230,12 +230,12 @@ namespace DravoTro
 
             Thread.Sleep(500);
             var config_status = connector.port.ReadExisting();
-            if (config_status.ToString().IndexOf("ERROR: Incorrect password.") != -1)
+            if (config_status.IndexOf("ERROR: Incorrect password.") != -1)
             {
                 _ = MessageBox.Show("Неверный пароль", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
-            if (config_status.ToString().IndexOf("OK") == -1)
+            if (config_status.IndexOf("OK") == -1)
                 return false;
 
             // The password change is sent only after the config write is confirmed. Its reply is
@@ -281,7 +281,7 @@ namespace DravoTro
                 connector.port.Write("AT@OTA=");
                 connector.port.Write(binary);
                 Thread.Sleep(6000);
-                if (connector.port.ReadExisting().ToString().IndexOf("OK") == -1)
+                if (connector.port.ReadExisting().IndexOf("OK") == -1)
                     return false;
                 return true;
             }
