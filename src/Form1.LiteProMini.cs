@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
-using System.IO.Ports;
 using System.Windows.Forms;
-using Newtonsoft.Json;
 
 namespace DravoTro {
     public partial class Form1 : Form {

@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Collections.Generic;
-using RJCP.IO.Ports;
 
 namespace DravoTro
 {

@@ -1,6 +1,4 @@
-using Newtonsoft.Json;
 using RJCP.IO.Ports;
-using System.Xml.Linq;
 
 namespace DravoTro
 {

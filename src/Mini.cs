@@ -1,4 +1,3 @@
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RJCP.IO.Ports;
 using System.Text.RegularExpressions;
